@@ -95,9 +95,8 @@ public class EnemyScript_Avacado : MonoBehaviour
 			AudioSource.PlayClipAtPoint(hurtClips[index],transform.position,0.5f);
 		}
 
-		// Checked outside the !dead guard, so any Hurt call at zero or fewer hit points plays the
-		// death sound and destroys again.
-		if(hitPoints <= 0)
+		// Only the hit that kills plays the death sound, destroys and drops the item.
+		if(hitPoints <= 0 && !dead)
 		{
 			int index = Random.Range(0,deathClips.Length);
 			AudioSource.PlayClipAtPoint(deathClips[index],transform.position,0.5f);
