@@ -89,7 +89,7 @@ public static class SceneBuilder
 		{
 			GameObject jetPack = Make("JetPack", x, 0.5f, player.transform);
 			jetPack.AddComponent<ParticleEmitter>().emit = false;
-			jetPack.AddComponent<AudioSource>().clip = Clip(1);
+			jetPack.AddComponent<AudioSource>().clip = Clip(60);
 		}
 		PlayerControl control = Fill(player.AddComponent<PlayerControl>());
 		control.isFlyingLevel = flying;
