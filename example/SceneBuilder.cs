@@ -113,18 +113,24 @@ public static class SceneBuilder
 		return control;
 	}
 
-	/// <summary>An enemy tagged "Enemy" on the floor: a body, a trigger circle, its animation and solid feet.</summary>
-	public static T Enemy<T>(string name, float x, int hitPoints) where T : MonoBehaviour
+	/// <summary>An enemy tagged "Enemy" on the floor: a body, a trigger circle, its animations, a ground check and solid feet.</summary>
+	public static MonoBehaviour Enemy(string name, Type script, float x, int hitPoints)
 	{
 		GameObject enemy = Make(name, x, 0.5f, null, "Enemy");
 		enemy.AddComponent<Rigidbody2D>().mass = 5;
 		enemy.AddComponent<CircleCollider2D>().isTrigger = true;
 		enemy.AddComponent<Animation>();
 		enemy.AddComponent<Animator>();
+		Make("GroundCheck", x, -0.1f, enemy.transform);
 		Make("Feet", x, 0.1f, enemy.transform).AddComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.2f);
-		T script = Fill(enemy.AddComponent<T>());
-		script.GetType().GetField("hitPoints").SetValue(script, hitPoints);
-		return script;
+		MonoBehaviour added = Fill((MonoBehaviour)enemy.AddComponent(script));
+		script.GetField("hitPoints").SetValue(added, hitPoints);
+		return added;
+	}
+
+	public static T Enemy<T>(string name, float x, int hitPoints) where T : MonoBehaviour
+	{
+		return (T)Enemy(name, typeof(T), x, hitPoints);
 	}
 
 	/// <summary>The "LevelsMenu" scene: a GameDataManager over the level items, three to a pager page under "WindowLevels", after its first frame.</summary>
