@@ -102,6 +102,13 @@ public static class SceneBuilder
 		control.fireParticles = Prefab("FireParticles");
 		control.electricityParticles = Prefab("ElectricityParticles");
 		control.poopParticles = Prefab("PoopParticles", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+		control.rocket = Rocket();
+		return control;
+	}
+
+	/// <summary>The rocket prefab with its explosions.</summary>
+	public static Rigidbody2D Rocket()
+	{
 		GameObject rocket = Prefab("Rocket", typeof(Rigidbody2D), typeof(CircleCollider2D));
 		rocket.GetComponent<Rigidbody2D>().gravityScale = 0;
 		rocket.GetComponent<CircleCollider2D>().isTrigger = true;
@@ -109,8 +116,7 @@ public static class SceneBuilder
 		Rocket script = Fill(rocket.AddComponent<Rocket>());
 		script.explosionText = Prefab("ExplosionText");
 		script.explosionNoText = Prefab("Explosion");
-		control.rocket = rocket.GetComponent<Rigidbody2D>();
-		return control;
+		return rocket.GetComponent<Rigidbody2D>();
 	}
 
 	/// <summary>An enemy tagged "Enemy" on the floor: a body, a trigger circle, its animations, a ground check and solid feet.</summary>

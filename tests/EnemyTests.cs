@@ -206,6 +206,21 @@ public class EnemyTests : SceneTest
 	}
 
 	[Fact]
+	public void ADyingEnemyNoLongerKillsThePlayer()
+	{
+		PlayerControl player = Level();
+		EnemyScript_Skeleton skeleton = Enemy<EnemyScript_Skeleton>("EnemySkeleton", 5, 1);
+		Engine.Step();
+		skeleton.Hurt();
+		skeleton.Hurt();
+		Assert.Equal(1, Played(skeleton.deathClips));
+		player.transform.position = skeleton.transform.position;
+		Engine.Run(1);
+		Assert.True(player.alive);
+		Assert.True(skeleton != null);
+	}
+
+	[Fact]
 	public void TheDragonHoversShootsTowardThePlayerAndDies()
 	{
 		Level();
