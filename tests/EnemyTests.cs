@@ -242,15 +242,24 @@ public class EnemyTests : SceneTest
 		DiesAndDrops(dragon, "dragon_die", 1.05f);
 	}
 
+	/// <summary>One enemy 9 from the player that patrols and jumps near a rocket, and another of its kind far off.</summary>
+	static T Patrolling<T>(string name, out T other) where T : MonoBehaviour
+	{
+		Level();
+		T enemy = Enemy<T>(name, 9, 2);
+		other = Enemy<T>(name, -25, 2);
+		other.GetType().GetField("moveSpeed").SetValue(other, 1f);
+		Patrols(enemy);
+		JumpsNearARocket(enemy);
+		return enemy;
+	}
+
 	[Fact]
 	public void TheGhostPatrolsThrowsWithinEightJumpsAndLaughs()
 	{
-		Level();
-		EnemyScript_Ghost ghost = Enemy<EnemyScript_Ghost>("EnemyGhost", 9, 2);
-		EnemyScript_Ghost other = Enemy<EnemyScript_Ghost>("EnemyGhost", -30, 2);
-		Patrols(ghost);
+		EnemyScript_Ghost other;
+		EnemyScript_Ghost ghost = Patrolling("EnemyGhost", out other);
 		Assert.Equal(0, Played(ghost.attackClips));
-		JumpsNearARocket(ghost);
 		ghost.transform.position = new Vector3(7.5f, 0.5f, 0);
 		Engine.Step();
 		Assert.True(Playing(ghost, "ghost_attack_with_ball_new"));
@@ -262,13 +271,9 @@ public class EnemyTests : SceneTest
 	[Fact]
 	public void TheMummyPatrolsOnlyWithinTwentyJumpsAndLaughs()
 	{
-		Level();
-		EnemyScript_Mummy mummy = Enemy<EnemyScript_Mummy>("EnemyMummy", 9, 2);
-		EnemyScript_Mummy far = Enemy<EnemyScript_Mummy>("EnemyMummy", -25, 2);
-		far.moveSpeed = 1;
-		Patrols(mummy);
+		EnemyScript_Mummy far;
+		EnemyScript_Mummy mummy = Patrolling("EnemyMummy", out far);
 		Assert.Equal(0, far.rigidbody2D.velocity.x);
-		JumpsNearARocket(mummy);
 		DiesAndDrops(far, "mummy_die", 2.8f);
 		LaughsAtADeadPlayer(mummy, "mummy_laugh");
 	}
@@ -276,11 +281,8 @@ public class EnemyTests : SceneTest
 	[Fact]
 	public void TheOrcPatrolsChargesWithinSevenJumpsAndLaughs()
 	{
-		Level();
-		EnemyScript_Orc orc = Enemy<EnemyScript_Orc>("EnemyOrc", 9, 2);
-		EnemyScript_Orc other = Enemy<EnemyScript_Orc>("EnemyOrc", -30, 2);
-		Patrols(orc);
-		JumpsNearARocket(orc);
+		EnemyScript_Orc other;
+		EnemyScript_Orc orc = Patrolling("EnemyOrc", out other);
 		DiesAndDrops(other, "orc_die", 2.8f);
 		orc.transform.position = new Vector3(6, 0.5f, 0);
 		orc.rigidbody2D.velocity = Vector2.zero;
@@ -298,11 +300,8 @@ public class EnemyTests : SceneTest
 	[Fact]
 	public void TheSkeletonPatrolsJumpsNearRocketsAndLaughs()
 	{
-		Level();
-		EnemyScript_Skeleton skeleton = Enemy<EnemyScript_Skeleton>("EnemySkeleton", 9, 2);
-		EnemyScript_Skeleton other = Enemy<EnemyScript_Skeleton>("EnemySkeleton", -30, 2);
-		Patrols(skeleton);
-		JumpsNearARocket(skeleton);
+		EnemyScript_Skeleton other;
+		EnemyScript_Skeleton skeleton = Patrolling("EnemySkeleton", out other);
 		DiesAndDrops(other, "skeleton_die", 2.8f);
 		LaughsAtADeadPlayer(skeleton, "skeleton_laugh");
 	}

@@ -33,9 +33,9 @@ public class LevelTests : SceneTest
 		Assert.True(Camera.GetComponent<GameScript>().levelComplete);
 		Assert.True(Shown("WindowCompletedPanel"));
 		Assert.Equal(0, player.GetComponent<Animator>().GetFloat("Speed"));
-		SaveLoad saves = new SaveLoad();
-		saves.Load();
-		Assert.Equal(2, saves.getSingleLevel("GrassLevel1").starsEarned);
+		tk2dUIExtDemoLevel[] menu = SceneBuilder.Menu("GrassLevel1", "GrassLevel2");
+		Assert.Equal(2, menu[0].stars);
+		Assert.False(menu[1].locked);
 	}
 
 	[Theory]
@@ -78,8 +78,10 @@ public class LevelTests : SceneTest
 
 		Level("GrassLevel2");
 		Engine.Step();
-		Camera.GetComponent<GameDataManager>().saveLevelInfo(new LevelInfo { levelName = "GrassLevel2", starsEarned = 2 });
-		Camera.GetComponent<GameDataManager>().saveLevelInfo(new LevelInfo { levelName = "GrassLevel3", starsEarned = 1 });
+		GameDataManager data = Camera.GetComponent<GameDataManager>();
+		data.saveLevelInfo(new LevelInfo { levelName = "GrassLevel2", starsEarned = 1 });
+		data.saveLevelInfo(new LevelInfo { levelName = "GrassLevel2", starsEarned = 2 });
+		data.saveLevelInfo(new LevelInfo { levelName = "GrassLevel3", starsEarned = 1 });
 		Application.LoadLevel("GrassLevel3");
 		Engine.Step();
 		Assert.Equal("GrassLevel3", Application.loadedLevelName);
