@@ -80,7 +80,7 @@ public static class SceneBuilder
 	public static PlayerControl Player(float x, bool flying = false)
 	{
 		GameObject player = Make("Player", x, 0.5f, null, "Player");
-		player.AddComponent<Rigidbody2D>();
+		player.AddComponent<Rigidbody2D>().fixedAngle = true;
 		player.AddComponent<CircleCollider2D>();
 		player.AddComponent<Animator>();
 		Make("groundCheck_Front", x + 0.3f, -0.1f, player.transform);
@@ -123,7 +123,9 @@ public static class SceneBuilder
 	public static MonoBehaviour Enemy(string name, Type script, float x, int hitPoints)
 	{
 		GameObject enemy = Make(name, x, 0.5f, null, "Enemy");
-		enemy.AddComponent<Rigidbody2D>().mass = 5;
+		Rigidbody2D body = enemy.AddComponent<Rigidbody2D>();
+		body.mass = 5;
+		body.fixedAngle = true;
 		enemy.AddComponent<CircleCollider2D>().isTrigger = true;
 		enemy.AddComponent<Animation>();
 		enemy.AddComponent<Animator>();

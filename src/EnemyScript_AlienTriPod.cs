@@ -37,7 +37,7 @@ public class EnemyScript_AlienTriPod : MonoBehaviour {
 		distanceFromPlayer = Vector3.Distance(this.transform.position, playerTransform.position);
 		playDelay -= Time.deltaTime;
 		
-		if(!isAttacking){
+		if(!isAttacking && isAlive == true){
 			animation.Play("attack");
 		}
 		

@@ -142,8 +142,7 @@ public class EnemyScript_Flower : MonoBehaviour
 	{
 		hitPoints--;
 		
-		// Non-fatal hits set playDelay to 0.5, which also blocks the death branch below during
-		// that window.
+		// Non-fatal hits set playDelay to 0.5, which holds off the hurt sound during that window.
 		if(hitPoints > 0  && isAlive)
 		{
 			if(playDelay < 0)
@@ -154,9 +153,8 @@ public class EnemyScript_Flower : MonoBehaviour
 			playDelay = 0.5f;
 		}
 		
-		// A fatal hit arriving within 0.5 seconds of a previous hit is not handled: hit points
-		// drop below zero but the flower stays alive until a later hit comes after the delay.
-		if(hitPoints <= 0  && isAlive && playDelay < 0)
+		// A fatal hit kills at once, even within 0.5 seconds of a previous hit.
+		if(hitPoints <= 0  && isAlive)
 		{
 			AudioSource.PlayClipAtPoint(deathClip,transform.position,0.4f);
 			animator.SetBool("death",true);

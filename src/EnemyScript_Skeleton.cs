@@ -51,7 +51,7 @@ public class EnemyScript_Skeleton : MonoBehaviour {
 		}
 		
 		// While the player is dead and within 10 units, the laugh repeats every 2.5 s.
-		if(!playerControl.alive && playDelay < 0 && distanceFromPlayer < 10){
+		if(!playerControl.alive && playDelay < 0 && isAlive && distanceFromPlayer < 10){
 			int index = Random.Range(0, laughClips.Length);
 			AudioSource.PlayClipAtPoint(laughClips[index], transform.position);
 			skeletonTransform.localRotation = Quaternion.Euler(new Vector3(0, 180, 0));

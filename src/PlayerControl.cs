@@ -306,7 +306,7 @@ public class PlayerControl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Unlike the other deaths this one leaves the jetpack running and only sets playDelay on the
+	/// Like the other deaths this one switches the jetpack off, but it only sets playDelay on the
 	/// first death.
 	/// </summary>
 	private void killElectricity()
@@ -330,8 +330,13 @@ public class PlayerControl : MonoBehaviour {
 			GameObject tempElec = (GameObject)Instantiate(electricityParticles,transform.position, rot);
 			tempElec.transform.parent = transform;
 
-
-
+			if(isFlyingLevel == true)
+			{
+				anim.SetBool("Flying", false);
+				jetPackFlame.emit = false;
+				jetPackAudio.Stop();
+				isJetPackFire = false;
+			}
 		
 			anim.SetTrigger("DieElectricity");
 			
@@ -497,17 +502,17 @@ public class PlayerControl : MonoBehaviour {
 	
 	void OnTriggerStay2D(Collider2D col)
 	{
-		// Escalators push vertically but their speed limit tests horizontal velocity.
+		// Escalators push vertically until the vertical speed reaches 5 either way.
 		if(col.CompareTag("Escalator_UP") && alive == true) 
 		{
-			if(rigidbody2D.velocity.x < 5)
+			if(rigidbody2D.velocity.y < 5)
 			{
 				rigidbody2D.AddForce(new Vector2(0,5));
 			}
 		}
 		if(col.CompareTag("Escalator_DOWN") && alive == true) 
 		{
-			if(rigidbody2D.velocity.x > -5)
+			if(rigidbody2D.velocity.y > -5)
 			{
 				rigidbody2D.AddForce(new Vector2(0,-5));
 			}

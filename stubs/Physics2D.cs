@@ -12,6 +12,8 @@ namespace UnityEngine
 		public float mass = 1;
 		public float gravityScale = 1;
 		public float drag;
+		/// <summary>A body that doesn't rotate: on a floor, friction stops it.</summary>
+		public bool fixedAngle;
 		internal Vector2 force;
 
 		/// <summary>The force acts over the next fixed step.</summary>
@@ -163,7 +165,8 @@ namespace UnityEngine
 			return Engine.Live().SelectMany(o => o.GetComponents<T>()).Where(c => c.enabled).ToList();
 		}
 
-		/// <summary>Moves the bodies, rests them on floors, then sends the trigger messages.</summary>
+		/// <summary>Moves the bodies, rests them on floors (a body that doesn't rotate loses speed there by
+		/// friction), then sends the trigger messages.</summary>
 		internal static void Step(float dt)
 		{
 			List<Collider2D> colliders = Colliders<Collider2D>();
@@ -172,19 +175,27 @@ namespace UnityEngine
 				body.velocity += (gravity * body.gravityScale + body.force / body.mass) * dt;
 				body.velocity = body.velocity / (1 + body.drag * dt);
 				body.force = Vector2.zero;
-				body.transform.position += (Vector3)(body.velocity * dt);
+				Vector2 move = body.velocity * dt;
+				body.transform.position += (Vector3)move;
+				bool resting = false;
 				foreach (Collider2D solid in colliders.Where(c => !c.isTrigger && BodyOf(c) == body))
 				{
 					foreach (Collider2D floor in colliders.Where(c => !c.isTrigger && BodyOf(c) == null && !ignored.Contains(Tuple.Create(solid, c))))
 					{
 						Vector2 at = solid.transform.position, floorAt = floor.transform.position;
-						float top = floorAt.y + floor.HalfSize.y + floor.Radius;
-						if (at.y > top && Overlap(at, solid.Radius, solid.HalfSize, floorAt, floor.Radius, floor.HalfSize))
+						float top = floorAt.y + floor.HalfSize.y + floor.Radius, bottom = at.y - solid.HalfSize.y - solid.Radius;
+						if ((at.y > top || bottom - move.y >= top) && Overlap(at, solid.Radius, solid.HalfSize, floorAt, floor.Radius, floor.HalfSize))
 						{
-							body.transform.position += new Vector3(0, top - (at.y - solid.HalfSize.y - solid.Radius), 0);
+							body.transform.position += new Vector3(0, top - bottom, 0);
 							if (body.velocity.y < 0) body.velocity = new Vector2(body.velocity.x, 0);
+							resting = true;
 						}
 					}
+				}
+				if (resting && body.fixedAngle)
+				{
+					float speed = Math.Max(0, Math.Abs(body.velocity.x) - 0.4f * 9.81f * body.gravityScale * dt);
+					body.velocity = new Vector2(Math.Sign(body.velocity.x) * speed, body.velocity.y);
 				}
 			}
 			HashSet<Tuple<Behaviour, Behaviour>> now = new HashSet<Tuple<Behaviour, Behaviour>>();

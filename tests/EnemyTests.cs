@@ -35,9 +35,9 @@ public class EnemyTests : SceneTest
 		enemy.GetType().GetField("moveSpeed").SetValue(enemy, 1f);
 		enemy.GetType().GetField("moveDistance").SetValue(enemy, 0.5f);
 		Engine.Run(0.3f);
-		Assert.Equal(1, enemy.rigidbody2D.velocity.x);
+		Assert.InRange(enemy.rigidbody2D.velocity.x, 0.9f, 1);
 		Engine.Run(0.5f);
-		Assert.Equal(-1, enemy.rigidbody2D.velocity.x);
+		Assert.InRange(enemy.rigidbody2D.velocity.x, -1, -0.9f);
 	}
 
 	static void JumpsNearARocket(MonoBehaviour enemy)
@@ -178,7 +178,7 @@ public class EnemyTests : SceneTest
 
 		flower.gameObject.SendMessage("OnParticleCollision", player.gameObject);
 		Assert.True(flower.GetComponent<Animator>().GetBool("damage"));
-		Engine.Run(1);
+		Engine.Run(0.3f);
 		flower.gameObject.SendMessage("OnParticleCollision", player.gameObject);
 		Assert.True(flower.GetComponent<Animator>().GetBool("death"));
 		Engine.Run(2.1f);
@@ -307,6 +307,19 @@ public class EnemyTests : SceneTest
 	}
 
 	[Fact]
+	public void ADeadSkeletonDoesNotLaughAndGoesOnTime()
+	{
+		PlayerControl player = Level();
+		EnemyScript_Skeleton skeleton = Enemy<EnemyScript_Skeleton>("EnemySkeleton", 3.9f, 1);
+		Engine.Step();
+		skeleton.Hurt();
+		player.kill();
+		Engine.Run(2.9f);
+		Assert.True(skeleton == null);
+		Assert.Equal(0, Played(skeleton.laughClips));
+	}
+
+	[Fact]
 	public void TheTriPodAttacksOnThreeLegsWithinEightThenEscapesAndDies()
 	{
 		PlayerControl player = Level();
@@ -328,6 +341,17 @@ public class EnemyTests : SceneTest
 		Engine.Run(1.1f);
 		Assert.True(tripod == null);
 		Assert.True(Shown("Loot(Clone)"));
+	}
+
+	[Fact]
+	public void ATriPodKilledWhileNotAttackingEscapesUntilRemoved()
+	{
+		Level();
+		EnemyScript_AlienTriPod tripod = Enemy<EnemyScript_AlienTriPod>("EnemyAlien_TriPod", 20, 1);
+		Engine.Step();
+		tripod.Hurt();
+		Engine.Run(0.9f);
+		Assert.True(Playing(tripod, "escape"));
 	}
 
 	[Fact]

@@ -20,13 +20,15 @@ public class PlayerTests : SceneTest
 		Engine.Step();
 		player.setHorizontal(1);
 		Engine.Run(1);
-		Assert.Equal(5, player.rigidbody2D.velocity.x, 3);
-		Assert.InRange(player.transform.position.x, 4.5f, 5.2f);
+		Assert.InRange(player.rigidbody2D.velocity.x, 4.9f, 5);
 		Assert.Equal(1, player.GetComponent<Animator>().GetFloat("Speed"));
 
+		float releasedAt = player.transform.position.x;
 		player.setHorizontal(0);
-		Engine.Run(0.1f);
+		Engine.Run(1.5f);
 		Assert.Equal(0, player.GetComponent<Animator>().GetFloat("Speed"));
+		Assert.Equal(0, player.rigidbody2D.velocity.x);
+		Assert.InRange(player.transform.position.x - releasedAt, 2, 4);
 	}
 
 	[Fact]
@@ -203,6 +205,20 @@ public class PlayerTests : SceneTest
 	}
 
 	[Fact]
+	public void AnElectrocutedFlyerLosesItsJetPack()
+	{
+		PlayerControl player = Level("FlyingLevel1", flying: true);
+		Engine.Step();
+		player.toggleJetPack(true);
+		Engine.Run(0.5f);
+		SceneBuilder.Trigger("Spark", "Electricity", 0, player.transform.position.y, 0.3f);
+		Engine.Step();
+		Assert.False(player.GetComponentInChildren<ParticleEmitter>().emit);
+		Assert.False(player.GetComponentInChildren<AudioSource>().isPlaying);
+		Assert.False(player.GetComponent<Animator>().GetBool("Flying"));
+	}
+
+	[Fact]
 	public void ALargeBarrelOrAFallingSpikeSquashesThePlayer()
 	{
 		PlayerControl player = Level();
@@ -228,16 +244,19 @@ public class PlayerTests : SceneTest
 	{
 		PlayerControl player = Level();
 		player.rigidbody2D.gravityScale = 0;
-		Zone("Escalator_UP", 0, 0.5f, 2, 2);
-		Zone("Escalator_DOWN", 10, 5, 2, 2);
+		Zone("Escalator_UP", 0, 0.5f, 8, 2);
+		Zone("Escalator_DOWN", 10, 5, 8, 2);
+		player.setHorizontal(1);
 		Engine.Run(0.5f);
 		Assert.InRange(player.rigidbody2D.velocity.y, 2.2f, 2.5f);
 
+		player.setHorizontal(-1);
 		player.transform.position = new Vector3(10, 5, 0);
 		player.rigidbody2D.velocity = Vector2.zero;
 		Engine.Run(0.5f);
 		Assert.InRange(player.rigidbody2D.velocity.y, -2.5f, -2.2f);
 
+		player.setHorizontal(0);
 		player.transform.position = new Vector3(20, 5, 0);
 		player.rigidbody2D.velocity = Vector2.zero;
 		Engine.Run(0.5f);
@@ -249,8 +268,9 @@ public class PlayerTests : SceneTest
 	{
 		PlayerControl player = Level();
 		SceneBuilder.Trigger("Edge", "Untagged", 0.5f, 0.5f, 0.2f).AddComponent<PlatformColision>();
-		Engine.Run(0.2f);
+		Engine.Step();
 		Assert.Equal(-5, player.rigidbody2D.velocity.x);
-		Assert.Equal(-0.9f, player.transform.position.x, 2);
+		Engine.Run(0.2f);
+		Assert.InRange(player.transform.position.x, -1, -0.9f);
 	}
 }
