@@ -52,6 +52,7 @@ public class EnemyScript_AlienTriPod : MonoBehaviour {
 			if(playDelay < 0){
 				// Destroy is deferred, so the drop below can still read this transform.
 				Destroy(gameObject);
+				enabled = false;
 				
 				if(dropItem != null){
 					Instantiate(dropItem, new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z), Quaternion.Euler(new Vector3(0,0,0)));	

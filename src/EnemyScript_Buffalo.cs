@@ -94,6 +94,7 @@ public class EnemyScript_Buffalo : MonoBehaviour
 		if(!isAlive && playDelay <= 0)
 		{
 			Destroy(gameObject);
+			enabled = false;
 			if(dropItem != null)
 			{
 				Instantiate(dropItem, new Vector3(transform.position.x,transform.position.y+0.5f, transform.position.z), Quaternion.Euler(new Vector3(0,0,0)));

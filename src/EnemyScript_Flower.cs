@@ -51,6 +51,7 @@ public class EnemyScript_Flower : MonoBehaviour
 		if(!isAlive && playDelay < 0)
 		{
 			Destroy(gameObject);
+			enabled = false;
 			
 			if(dropItem != null)
 			{

@@ -87,6 +87,7 @@ public class EnemyScript_FlyingDragon : MonoBehaviour
         if(isAlive == false && playDelay <= 0.0f)
         {
             Destroy(gameObject);
+            enabled = false;
             // transform is still readable here because Destroy takes effect at the end of the
             // frame.
             if(dropItem != null)

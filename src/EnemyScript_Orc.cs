@@ -118,6 +118,7 @@ public class EnemyScript_Orc : MonoBehaviour
 	    if(isAlive == false && playDelay < 0.0f)
 	    {
 	        Destroy(gameObject);
+	        enabled = false;
 	        if(dropItem != null)
             {
                 Instantiate(dropItem, new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z), Quaternion.Euler(new Vector3(0, 0, 0)));

@@ -8,6 +8,7 @@ public class Rocket : MonoBehaviour {
 	public AudioClip[] fireClips;
 
 	private GameObject mainCamera;
+	private bool exploded;
 
 	void Start()
 	{
@@ -23,6 +24,7 @@ public class Rocket : MonoBehaviour {
 	/// </summary>
 	void OnExplode(string collisionTag)
 	{	
+		exploded = true;
 		if(collisionTag.CompareTo("Explosive") == 0)
 		{
 			float randomRotation = Random.Range(0.0f,360.0f);
@@ -49,6 +51,8 @@ public class Rocket : MonoBehaviour {
 	
 	void OnTriggerEnter2D (Collider2D col) {
 		
+		// Destroy is deferred, so a rocket touching several targets in one step explodes on the first only.
+		if(exploded) return;
 		// The tag is read before any destruction so OnExplode still gets it.
 		string tag = col.tag;
 		if(col.CompareTag("Enemy"))
