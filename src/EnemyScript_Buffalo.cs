@@ -181,7 +181,7 @@ public class EnemyScript_Buffalo : MonoBehaviour
 		int index = Random.Range(0,jumpClips.Length);
 		AudioSource.PlayClipAtPoint(jumpClips[index],transform.position);
 		// Vertical force only; horizontal patrol velocity is kept during the jump.
-		rigidbody2D.AddForce((Vector2)new Vector3(0,400,0));
+		rigidbody2D.AddForce(new Vector3(0,400,0));
 		nextJumpTime = 2.7f;
 	}
 

@@ -79,7 +79,7 @@ public class PlayerControl : MonoBehaviour {
 		// them is guarded by isFlyingLevel.
 		if(isFlyingLevel)
 		{
-		jetPackFlame = (ParticleEmitter)GetComponentInChildren<ParticleEmitter>();
+		jetPackFlame = GetComponentInChildren<ParticleEmitter>();
 		jetPackAudio = GetComponentInChildren<AudioSource>();
 			
 		}
