@@ -15,7 +15,6 @@ public class GameDataManager : MonoBehaviour {
 		saveLoad = new SaveLoad();
 		saveLoad.Load();
 		lvlManager = new LevelManager();
-		levelInfo = new List<LevelInfo>();
 		levelInfo = saveLoad.getAllLevels();
 		
 		// Any scene with "Level" in its name except the menu is stored, so the menu can later open
@@ -31,9 +30,8 @@ public class GameDataManager : MonoBehaviour {
 			// With no saved levels, only the first menu item is unlocked.
 			if(levelInfo.Count == 0){
 				tk2dUIExtDemoLevel UIItem = levelUIItems.ElementAt(0);
-				tk2dUIExtDemoLevel script = UIItem.GetComponent<tk2dUIExtDemoLevel>();
-				script.SetState(false);
-				script.SetStars(0);
+				UIItem.SetState(false);
+				UIItem.SetStars(0);
 			}else{
 
 				// Each saved level unlocks its menu item, shows its stars and raises the highest
@@ -41,12 +39,11 @@ public class GameDataManager : MonoBehaviour {
 				foreach(LevelInfo info in levelInfo){
 					foreach(tk2dUIExtDemoLevel UIItem in levelUIItems){
 						if(UIItem.name.Contains("Level")){
-							tk2dUIExtDemoLevel script = UIItem.GetComponent<tk2dUIExtDemoLevel>();
 							if(UIItem.name.Equals(info.levelName)){
-								script.SetState(false);
-								script.SetStars(info.starsEarned);
-								if(script.number > higestLevelCompleted){
-									higestLevelCompleted = script.number;
+								UIItem.SetState(false);
+								UIItem.SetStars(info.starsEarned);
+								if(UIItem.number > higestLevelCompleted){
+									higestLevelCompleted = UIItem.number;
 								}
 							}
 						}
@@ -58,10 +55,9 @@ public class GameDataManager : MonoBehaviour {
 				
 				foreach(tk2dUIExtDemoLevel UIItem in levelUIItems){
 					if(UIItem.name.Contains("Level")){
-						tk2dUIExtDemoLevel script = UIItem.GetComponent<tk2dUIExtDemoLevel>();
-						if(script.number == higestLevelCompleted){
-							script.SetState(false);
-							script.SetStars(0);
+						if(UIItem.number == higestLevelCompleted){
+							UIItem.SetState(false);
+							UIItem.SetStars(0);
 						}
 					}
 				}

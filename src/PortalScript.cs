@@ -30,7 +30,7 @@ public class PortalScript : MonoBehaviour
 				if(col.CompareTag("Player"))
 				{
 					audio.Play();
-					col.gameObject.transform.position = new Vector3(transformToSendTo.transform.position.x, transformToSendTo.transform.position.y, transformToSendTo.transform.position.z);
+					col.gameObject.transform.position = transformToSendTo.transform.position;
 					// The camera moves with the player but keeps its own z depth so the scene
 					// stays in view.
 					gameCamera.transform.position = new Vector3(transformToSendTo.transform.position.x, transformToSendTo.transform.position.y, gameCamera.transform.position.z);
